@@ -223,7 +223,7 @@ namespace ZTOrderToSAP
                         string billToParty = order.BilltoParty;
                         string payer = order.Payer;
                         string consignee = order.Consignee;
-                        string rebateAccount = order.RebateAccount;
+                        string rebateAccount = order.RebateAccount + "";
                         string saleDocument = "";
                         string paycode = order.PayCode;
                         IRfcTable table = null;

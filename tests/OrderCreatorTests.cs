@@ -18,7 +18,7 @@ public class OrderCreatorTests
     static readonly Type[] Tables = { typeof(Sale_ZTOrder), typeof(Sale_ZTOrder_Line), typeof(Sale_ZTOrder_CurrentLine), typeof(Sale_ZTOrder_BZSQB), typeof(Sale_ZTOrder_Bill), typeof(Sale_ZTOrder_BillingLine) };
 
     /// <summary>Replaces the task's rows: an order for SAP customer 100001 with type ZZJ, then the rows given.</summary>
-    static Sale_ZTOrder Seed(int task, Action<Sale_ZTOrder> order, params object[] rows)
+    static void Seed(int task, Action<Sale_ZTOrder> order, params object[] rows)
     {
         foreach (var t in Tables) Db.Execute("delete from dbo." + t.GetCustomAttribute<TableNameAttribute>().Value + " where TaskID=@0", task);
         var o = new Sale_ZTOrder { TaskID = task, SN = "ZTZX2612" + task, SalesDocumentType = "ZZJ", CustomerNum = "100001" };
@@ -29,7 +29,6 @@ public class OrderCreatorTests
             row.GetType().GetProperty("TaskID").SetValue(row, task);
             Db.Insert(row);
         }
-        return o;
     }
 
     static List<T> Rows<T>(int task) => Db.Fetch<T>("select * from dbo." + typeof(T).GetCustomAttribute<TableNameAttribute>().Value + " where TaskID=@0 order by Id", task);

@@ -67,7 +67,7 @@ namespace SAP.Middleware.Connector
     /// <summary>Fields by name, as SAP does not tell their case apart.</summary>
     internal class RfcStructure : IRfcStructure
     {
-        protected readonly Dictionary<string, object> values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 
         public void SetValue(string name, object value) { values[name] = value; }
 

@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the PostgreSQL that stands in for SQL Server, as root, and is safe to run again: installs
-# Debian's postgresql if it is missing, creates role sa with the password of OrderCreator's
-# connection string, database EPDB owned by sa with sa's search_path at dbo, and loads EPDB.sql
+# Debian's postgresql if it is missing, creates role sa with the password of the EPDB_CONNECTION
+# setting (README), database EPDB owned by sa with sa's search_path at dbo, and loads EPDB.sql
 # where schema dbo is missing.
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)

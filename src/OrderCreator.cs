@@ -13,7 +13,7 @@ namespace ZTOrderToSAP
     /// </summary>
     public class OrderCreator
     {
-        static WebBaseClass.PetaPoco.Database database = WebBaseClass.Db_Operation.GetConnection("server=(local);database=EPDB;uid=sa;pwd=<password>", WebBaseClass.Db_Operation.DbType.SqlServer);
+        static WebBaseClass.PetaPoco.Database database = WebBaseClass.Db_Operation.GetConnection(Environment.GetEnvironmentVariable("EPDB_CONNECTION"), WebBaseClass.Db_Operation.DbType.SqlServer);
         public static RfcConfigParameters GetRfcConfigParameters()
         {
             RfcConfigParameters parms = new RfcConfigParameters();
@@ -21,7 +21,7 @@ namespace ZTOrderToSAP
             parms.Add(RfcConfigParameters.AppServerHost, "192.168.21.222");
             parms.Add(RfcConfigParameters.SystemNumber, "00");
             parms.Add(RfcConfigParameters.User, "rfcuser");
-            parms.Add(RfcConfigParameters.Password, "<password>");
+            parms.Add(RfcConfigParameters.Password, Environment.GetEnvironmentVariable("SAP_RFC_PASSWORD"));
             parms.Add(RfcConfigParameters.Client, "800");
             parms.Add(RfcConfigParameters.Language, "zh");
             parms.Add(RfcConfigParameters.PoolSize, "5");
@@ -129,13 +129,13 @@ namespace ZTOrderToSAP
                             bool blnFind = false;
                             foreach (var vv in OrderLines)
                             {
-                                if (vv.MaterialNum == v.MaterialNum)
+                                if (vv.MaterialNum == v.MaterialNum && (v.行折扣扣减 == null || vv.行折扣扣减 == v.行折扣扣减))
                                 {
                                     blnFind = true;
                                     // Only the first designed row with the same material and
-                                    // discount receives the quantity; a material found with no
-                                    // matching discount passes the lookup but adds nothing to any
-                                    // count.
+                                    // discount receives the quantity; a discount that no designed
+                                    // row of the material has is not a designed material, and an
+                                    // empty one is rejected below.
                                     if (vv.行折扣扣减 == v.行折扣扣减)
                                     {
                                         vv.当前开单数 += Convert.ToInt32(v.Qty);
@@ -175,9 +175,9 @@ namespace ZTOrderToSAP
                                 {
                                     if (vv.MaterialNum == str产品 && vv.行折扣扣减.ToString() == str行折扣扣减)
                                     {
-                                        // .Value throws if 已开单数量 or 设计数量 is null on any matching
-                                        // row.
-                                        intSumQty += vv.已开单数量.Value;
+                                        // An empty 已开单数量 counts as 0; .Value throws if 设计数量 is
+                                        // null on any matching row.
+                                        intSumQty += vv.已开单数量 ?? 0;
                                         intDesignQty += vv.设计数量.Value;
                                     }
                                 }
@@ -201,7 +201,7 @@ namespace ZTOrderToSAP
                                 {
                                     if (vv.MaterialNum == str产品)
                                     {
-                                        intSumQty += vv.已开单数量.Value;
+                                        intSumQty += vv.已开单数量 ?? 0;
                                         intDesignQty += vv.设计数量.Value;
                                     }
                                 }
@@ -514,6 +514,7 @@ namespace ZTOrderToSAP
                             // rows.
                             order.是否申请补料 = "否";
                             database.Update(order, order.Id, new List<string> { "是否申请补料" });
+                            blnInit = false;
                             throw ex;
                         }
                     }
@@ -523,9 +524,10 @@ namespace ZTOrderToSAP
             catch (Exception ex)
             {
                 GlbData.AddLog(ex.ToString(), GlbData.LogType.Error);
-                // Errors raised while blnInit is true are only logged and the caller sees success,
-                // while finally still clears the current lines.
-                if (!blnInit) throw ex;
+                // Errors raised while blnInit is true and the task had no current lines are only
+                // logged; after SAP created the order the caller sees the error, while finally still
+                // clears the current lines.
+                if (!blnInit || CurrentOrderLines.Count > 0) throw ex;
             }
             finally
             {
@@ -541,9 +543,9 @@ namespace ZTOrderToSAP
                     database.Execute("delete from dbo.Sale_ZTOrder_BZSQB where TaskID = @0", order.TaskID);
                 }
                 if (blnInit) order.当前开单完成 = "是"; else order.当前开单完成 = "否";
-                // Only the listed columns are written, so a change to 是否申请补料 made in the check at
-                // the top is not saved here.
-                database.Update(order, order.Id, new List<string>() { "SalesDocument", "是否所有物料已开单", "TotalPrice", "当前开单完成", "通知财务部开单无经销价产品" });
+                // Only the listed columns are written, 是否申请补料 among them, so a request withdrawn
+                // in the check at the top is saved here.
+                database.Update(order, order.Id, new List<string>() { "SalesDocument", "是否所有物料已开单", "TotalPrice", "当前开单完成", "通知财务部开单无经销价产品", "是否申请补料" });
             }
         }
     }

@@ -40,7 +40,7 @@ public class OrderCreatorTests
     {
         Seed(1, null,
             new Sale_ZTOrder_Line { ProjectNum = 1, MaterialNum = "M1", 设计数量 = 10, 已开单数量 = 0, 行折扣扣减 = 0 },
-            new Sale_ZTOrder_Line { ProjectNum = 2, MaterialNum = "M2", 设计数量 = 5, 已开单数量 = 0, 行折扣扣减 = 0 },
+            new Sale_ZTOrder_Line { ProjectNum = 2, MaterialNum = "M2", 设计数量 = 5, 行折扣扣减 = 0 },
             new Sale_ZTOrder_CurrentLine { ProjectNum = 1, MaterialNum = "M1", Qty = 4, 经销价 = 20, 行折扣扣减 = 0, Batch = "B1", Factory = "F1", Address = "A1" },
             new Sale_ZTOrder_CurrentLine { ProjectNum = 2, MaterialNum = "M2", Qty = 5, 经销价 = 30, 行折扣扣减 = 0, Batch = "B2", Factory = "F2", Address = "A2" });
 
@@ -112,6 +112,7 @@ public class OrderCreatorTests
     [InlineData(19, "有经销价，应由经销商自行开单")]
     [InlineData(20, "补砖申请和开单不能同时进行")]
     [InlineData(21, "IN_KUNNR")]
+    [InlineData(22, "物料 M1 开单错误：非展厅设计物料")]
     public void RejectionKeepsTheCurrentLines(int task, string message)
     {
         var line = new Sale_ZTOrder_Line { ProjectNum = 1, MaterialNum = "M1", 设计数量 = 10, 已开单数量 = 0, 行折扣扣减 = 0 };
@@ -134,6 +135,7 @@ public class OrderCreatorTests
             case 19: order = o => o.通知财务部开单无经销价产品 = "是"; state = "财务部开单无经销价物料"; break;
             case 20: order = o => o.是否申请补料 = "发起补砖申请"; rows.Add(new Sale_ZTOrder_BZSQB { ProjectNum = 1, MaterialNum = "M1" }); break;
             case 21: order = o => o.CustomerNum = ""; break;
+            case 22: current.行折扣扣减 = 3; break;
         }
         Seed(task, order, rows.ToArray());
 
@@ -144,6 +146,7 @@ public class OrderCreatorTests
         Assert.Equal("否", Order(task).当前开单完成);
         Assert.Empty(Rows<Sale_ZTOrder_Bill>(task));
         Assert.Empty(Rows<Sale_ZTOrder_BZSQB>(task));
+        Assert.NotEqual("发起补砖申请", Order(task).是否申请补料);
     }
 
     [Fact]
@@ -165,11 +168,29 @@ public class OrderCreatorTests
         Seed(31, o => o.是否申请补料 = "发起补砖申请", new Sale_ZTOrder_BZSQB { ProjectNum = 1, MaterialNum = "" });
         File.Delete("OutLog.xml");
 
-        OrderCreator.CreateOrder(31, "补砖申请");
+        Assert.Throws<Exception>(() => OrderCreator.CreateOrder(31, "补砖申请"));
 
         Assert.Contains(XDocument.Load("OutLog.xml").Root.Elements("Error"), e => e.Attribute("message").Value.Contains("补砖申请表无物料行"));
         Assert.Equal("否", Order(31).是否申请补料);
         Assert.Empty(Rows<Sale_ZTOrder_BZSQB>(31));
+    }
+
+    [Fact]
+    public void FailedRecordAfterSapOrderReachesTheCaller()
+    {
+        Seed(35, null,
+            new Sale_ZTOrder_Line { ProjectNum = 1, MaterialNum = "M1", 设计数量 = 10, 已开单数量 = 0, 行折扣扣减 = 0 },
+            new Sale_ZTOrder_CurrentLine { ProjectNum = 1, MaterialNum = "M1", Qty = 4, 经销价 = 20, 行折扣扣减 = 0 });
+        Db.Execute("alter table dbo.Sale_ZTOrder_Bills add constraint no_task_35 check (TaskID <> 35) not valid");
+        try
+        {
+            Assert.ThrowsAny<Exception>(() => OrderCreator.CreateOrder(35, "经销商开单"));
+        }
+        finally
+        {
+            Db.Execute("alter table dbo.Sale_ZTOrder_Bills drop constraint no_task_35");
+        }
+        Assert.False(string.IsNullOrWhiteSpace(Order(35).SalesDocument));
     }
 
     [Fact]

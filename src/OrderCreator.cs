@@ -213,24 +213,16 @@ namespace ZTOrderToSAP
                             }
 
                         }
-                        int intSN;
                         // Billing numbers are per task and sequential, and each one is tied to the
                         // order code SN-n.
                         int? intInitNum = database.ExecuteScalar<int?>("select top 1 BillingNum from dbo.Sale_ZTOrder_Bills where TaskID=@0 order by BillingNum desc", TaskID);
                         if (intInitNum == null) { intInitNum = 0; }
-                        intSN = (int)intInitNum + 1;
+                        int intSN = (int)intInitNum + 1;
                         string orderCode = order.SN + "-" + intSN.ToString();
-                        string billToParty = order.BilltoParty;
-                        string payer = order.Payer;
-                        string consignee = order.Consignee;
-                        string rebateAccount = order.RebateAccount + "";
                         string saleDocument = "";
-                        string paycode = order.PayCode;
-                        IRfcTable table = null;
-                        var prms = GetRfcConfigParameters();
-                        RfcDestination rfcDes = RfcDestinationManager.GetDestination(prms);
+                        RfcDestination rfcDes = RfcDestinationManager.GetDestination(GetRfcConfigParameters());
                         RfcRepository rfcRep = rfcDes.Repository;
-                        IRfcFunction remoteFun = rfcRep.CreateFunction("ZSD_CREATEORDER_ZZJ"); ;
+                        IRfcFunction remoteFun = rfcRep.CreateFunction("ZSD_CREATEORDER_ZZJ");
                         IRfcTable inputRFCTable = remoteFun.GetTable("OUT_VBAP");
                         remoteFun.SetValue("IN_KUNNR", order.CustomerNum);
                         remoteFun.SetValue("IN_AUART", order.SalesDocumentType);
@@ -239,7 +231,7 @@ namespace ZTOrderToSAP
                         remoteFun.SetValue("IN_SPART", order.ProductGroup);
                         remoteFun.SetValue("IN_VKBUR", order.SalesDepartment);
                         remoteFun.SetValue("IN_VKGRP", order.SalesGroup);
-                        remoteFun.SetValue("IN_ZTERM", paycode); //code
+                        remoteFun.SetValue("IN_ZTERM", order.PayCode);
                         if (string.IsNullOrWhiteSpace(order.OrderCode))
                         {
                             // With no customer order code, today's date in yyyyMMdd form is sent
@@ -251,12 +243,10 @@ namespace ZTOrderToSAP
                             remoteFun.SetValue("IN_BSTKD", order.OrderCode);
                         }
                         remoteFun.SetValue("IN_WAERK", order.SDVoucherCurrency);
-                        remoteFun.SetValue("IN_SONGD", consignee);
-                        remoteFun.SetValue("IN_SHOUP", billToParty);
-                        remoteFun.SetValue("IN_FUK", payer);
-                        remoteFun.SetValue("IN_KBETR", rebateAccount); //返点金额
-                        string MaterialErrorMessage = string.Empty;  //错误信息返回
-                        IRfcStructure MaterialTable = null;
+                        remoteFun.SetValue("IN_SONGD", order.Consignee);
+                        remoteFun.SetValue("IN_SHOUP", order.BilltoParty);
+                        remoteFun.SetValue("IN_FUK", order.Payer);
+                        remoteFun.SetValue("IN_KBETR", order.RebateAccount + ""); //返点金额
                         int MaterialSN = 0;   //行索引
                         foreach (var v in CurrentOrderLines)
                         {
@@ -264,7 +254,7 @@ namespace ZTOrderToSAP
                             // Item numbers step by 10, so 10, 20, 30; zero-quantity lines are
                             // skipped and take no number.
                             MaterialSN += 10;
-                            MaterialTable = rfcRep.GetStructureMetadata("ZSD_VBAP_ZZJ").CreateStructure();
+                            IRfcStructure MaterialTable = rfcRep.GetStructureMetadata("ZSD_VBAP_ZZJ").CreateStructure();
                             MaterialTable.SetValue("POSNR", MaterialSN);  //行索引
                             MaterialTable.SetValue("MATNR", v.MaterialNum);
                             // The discount is sent negated and multiplied by 10; for example a
@@ -292,7 +282,7 @@ namespace ZTOrderToSAP
                     }
                     remoteFun.Invoke(rfcDes);
                     saleDocument = remoteFun.GetString("OUT_VBELN");
-                    table = remoteFun.GetTable("LT_RETURN");
+                    IRfcTable table = remoteFun.GetTable("LT_RETURN");
                     // An empty document number may still mean SAP created the order, so today's
                     // orders for this customer are searched for the order code before the attempt
                     // is treated as failed.
@@ -301,20 +291,18 @@ namespace ZTOrderToSAP
                         //检查SAP是否已生成订单（SAP如果开单后，被WS创建中断，则已创建的SAP行会被自动撤出）
                         DateTime d1 = DateTime.Today;
                         IRfcFunction fun = rfcRep.CreateFunction("ZSDFUDPD");
-                        IRfcTable dtSO = null;
                         fun.SetValue("IN_KUNNR", order.CustomerNum);
                         fun.SetValue("IN_EXAMINE", "True");
                         fun.SetValue("IN_ERDAT_LOW", d1);
                         fun.SetValue("IN_ERDAT_HIGH", d1);
                         fun.Invoke(rfcDes);
-                        dtSO = fun.GetTable("OUT_DPD");
+                        IRfcTable dtSO = fun.GetTable("OUT_DPD");
                         string SOfromSAP = "";
                         foreach (var temprow in dtSO)
                         {
-                            string stemp2 = temprow.GetString("ZJGWB");
                             // A substring match: an order code such as SN-1 also matches text that
                             // contains SN-10.
-                            if (stemp2.IndexOf(orderCode) != -1)
+                            if (temprow.GetString("ZJGWB").IndexOf(orderCode) != -1)
                             {
                                 SOfromSAP = temprow.GetString("VBELN");
                                 break;
@@ -435,9 +423,7 @@ namespace ZTOrderToSAP
                                             if (vv.已开单数量 < vv.设计数量)
                                             {
                                                 //如果当前数量小于计划数量
-                                                if (
-               intNoUsRMQty <= (vv.设计数量 - vv.已开单数量)
-                                                    )
+                                                if (intNoUsRMQty <= (vv.设计数量 - vv.已开单数量))
                                                 {
                                                     //将明细订单汇总到sap单据
                                                     vv.已开单数量 += intNoUsRMQty;
@@ -462,7 +448,7 @@ namespace ZTOrderToSAP
                                 // it can go above its designed quantity.
                                 if (intNoUsRMQty > 0)
                                 {
-                                    v.已开单数量 += Convert.ToInt32(intNoUsRMQty); //如果当前开单数没有全部汇总到订单中的开单中
+                                    v.已开单数量 += intNoUsRMQty; //如果当前开单数没有全部汇总到订单中的开单中
                                 }
                                 if (v.销售凭证号 == "") v.销售凭证号 = saleDocument; else v.销售凭证号 = v.销售凭证号 + ", " + saleDocument;
 

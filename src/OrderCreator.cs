@@ -254,25 +254,25 @@ namespace ZTOrderToSAP
                             // Item numbers step by 10, so 10, 20, 30; zero-quantity lines are
                             // skipped and take no number.
                             MaterialSN += 10;
-                            IRfcStructure MaterialTable = rfcRep.GetStructureMetadata("ZSD_VBAP_ZZJ").CreateStructure();
-                            MaterialTable.SetValue("POSNR", MaterialSN);  //行索引
-                            MaterialTable.SetValue("MATNR", v.MaterialNum);
+                            IRfcStructure MaterialRow = rfcRep.GetStructureMetadata("ZSD_VBAP_ZZJ").CreateStructure();
+                            MaterialRow.SetValue("POSNR", MaterialSN);  //行索引
+                            MaterialRow.SetValue("MATNR", v.MaterialNum);
                             // The discount is sent negated and multiplied by 10; for example a
                             // discount of 2.5 becomes -25, which SAP scales back down by a tenth.
-                            MaterialTable.SetValue("KBETR", (v.行折扣扣减 * -1 * 10));  //减去折扣金额，一次扩大10倍，但在SAP中要按1/10进行缩小
+                            MaterialRow.SetValue("KBETR", (v.行折扣扣减 * -1 * 10));  //减去折扣金额，一次扩大10倍，但在SAP中要按1/10进行缩小
                             // The order code is embedded in this text so the recovery lookup below
                             // can find the order by searching for it.
-                            MaterialTable.SetValue("ZPTEXT", "展厅：" + order.展厅地址_门牌 + ", " + v.PriceTxt + ", 展厅装修单号：" + orderCode);
-                            MaterialTable.SetValue("ZJGLX", v.PriceSAPType);
-                            MaterialTable.SetValue("WERKS", v.Factory); //工厂            
-                            MaterialTable.SetValue("KWMENG", v.Qty); //订单数量
-                            MaterialTable.SetValue("CHARG", v.Batch); //批次
-                            MaterialTable.SetValue("LGORT", v.Address); //库存地点
+                            MaterialRow.SetValue("ZPTEXT", "展厅：" + order.展厅地址_门牌 + ", " + v.PriceTxt + ", 展厅装修单号：" + orderCode);
+                            MaterialRow.SetValue("ZJGLX", v.PriceSAPType);
+                            MaterialRow.SetValue("WERKS", v.Factory); //工厂            
+                            MaterialRow.SetValue("KWMENG", v.Qty); //订单数量
+                            MaterialRow.SetValue("CHARG", v.Batch); //批次
+                            MaterialRow.SetValue("LGORT", v.Address); //库存地点
                         if (v.PriceType != "经销价")
                         {
-                            MaterialTable.SetValue("KBETR_ZZJ", v.经销价);
+                            MaterialRow.SetValue("KBETR_ZZJ", v.经销价);
                         }
-                        inputRFCTable.Insert(MaterialTable);
+                        inputRFCTable.Insert(MaterialRow);
                         }
                     // When every line has zero quantity nothing is sent, and blnInit keeps the
                     // value set at the start.
@@ -289,30 +289,30 @@ namespace ZTOrderToSAP
                     if (string.IsNullOrWhiteSpace(saleDocument))
                     {
                         //检查SAP是否已生成订单（SAP如果开单后，被WS创建中断，则已创建的SAP行会被自动撤出）
-                        DateTime d1 = DateTime.Today;
+                        DateTime today = DateTime.Today;
                         IRfcFunction fun = rfcRep.CreateFunction("ZSDFUDPD");
                         fun.SetValue("IN_KUNNR", order.CustomerNum);
                         fun.SetValue("IN_EXAMINE", "True");
-                        fun.SetValue("IN_ERDAT_LOW", d1);
-                        fun.SetValue("IN_ERDAT_HIGH", d1);
+                        fun.SetValue("IN_ERDAT_LOW", today);
+                        fun.SetValue("IN_ERDAT_HIGH", today);
                         fun.Invoke(rfcDes);
                         IRfcTable dtSO = fun.GetTable("OUT_DPD");
                         string SOfromSAP = "";
-                        foreach (var temprow in dtSO)
+                        foreach (var row in dtSO)
                         {
                             // A substring match: an order code such as SN-1 also matches text that
                             // contains SN-10.
-                            if (temprow.GetString("ZJGWB").IndexOf(orderCode) != -1)
+                            if (row.GetString("ZJGWB").IndexOf(orderCode) != -1)
                             {
-                                SOfromSAP = temprow.GetString("VBELN");
+                                SOfromSAP = row.GetString("VBELN");
                                 break;
                             }
                         }
-                        string staa = "";
+                        string strMessage = "";
                         if (SOfromSAP != "")
                         {
                             saleDocument = SOfromSAP;
-                            staa = "有错误发生，但销售订单已生成，请检查销售凭证：" + SOfromSAP + "。";
+                            strMessage = "有错误发生，但销售订单已生成，请检查销售凭证：" + SOfromSAP + "。";
                         }
                         else
                         {
@@ -320,12 +320,12 @@ namespace ZTOrderToSAP
                             {
                                 if (!r.GetValue("Message").ToString().Contains("成功"))
                                 {
-                                    staa += r.GetValue("Message").ToString() + "\r";
+                                    strMessage += r.GetValue("Message").ToString() + "\r";
                                 }
                             }
                             // Only messages without the success marker are collected; the
                             // resulting exception is logged, and rethrown when blnInit is false.
-                            throw new Exception(staa);
+                            throw new Exception(strMessage);
                         }
                     }
                     // From here the SAP order exists, and the database writes that follow are not
@@ -411,10 +411,10 @@ namespace ZTOrderToSAP
                                 // material and discount, filling each up to its designed quantity
                                 // in order. Example: rows with 10 and 20 remaining and 25 billed
                                 // become 10 filled and 15 added.
-                                int intNoUsRMQty = Convert.ToInt32(v.当前开单数);  //当前开单数量
+                                int intRemainingQty = Convert.ToInt32(v.当前开单数);  //当前开单数量
                                 foreach (var vv in OrderLines)
                                 {
-                                    if (intNoUsRMQty > 0) //一行一行遍历
+                                    if (intRemainingQty > 0) //一行一行遍历
                                     {
                                         if (vv.MaterialNum == v.MaterialNum && vv.行折扣扣减 == v.行折扣扣减)
                                         {
@@ -423,15 +423,15 @@ namespace ZTOrderToSAP
                                             if (vv.已开单数量 < vv.设计数量)
                                             {
                                                 //如果当前数量小于计划数量
-                                                if (intNoUsRMQty <= (vv.设计数量 - vv.已开单数量))
+                                                if (intRemainingQty <= (vv.设计数量 - vv.已开单数量))
                                                 {
                                                     //将明细订单汇总到sap单据
-                                                    vv.已开单数量 += intNoUsRMQty;
-                                                    intNoUsRMQty = 0;
+                                                    vv.已开单数量 += intRemainingQty;
+                                                    intRemainingQty = 0;
                                                 }
                                                 else
                                                 {
-                                                    intNoUsRMQty = intNoUsRMQty - Convert.ToInt32(vv.设计数量 - vv.已开单数量);
+                                                    intRemainingQty = intRemainingQty - Convert.ToInt32(vv.设计数量 - vv.已开单数量);
                                                     vv.已开单数量 = vv.设计数量;
                                                 }
                                                 database.Update(vv, vv.Id, new List<string>() { "已开单数量", "Batch", "Factory", "Address", "AllowQty", "NeedQty", "Qty", "TotalQty", "SquareMeters", "RowPrice", "销售凭证号" });
@@ -446,9 +446,9 @@ namespace ZTOrderToSAP
                                 }
                                 // Any remainder that did not fit is added to the starting row, so
                                 // it can go above its designed quantity.
-                                if (intNoUsRMQty > 0)
+                                if (intRemainingQty > 0)
                                 {
-                                    v.已开单数量 += intNoUsRMQty; //如果当前开单数没有全部汇总到订单中的开单中
+                                    v.已开单数量 += intRemainingQty; //如果当前开单数没有全部汇总到订单中的开单中
                                 }
                                 if (v.销售凭证号 == "") v.销售凭证号 = saleDocument; else v.销售凭证号 = v.销售凭证号 + ", " + saleDocument;
 

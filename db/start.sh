@@ -13,7 +13,14 @@ if ! ls /usr/lib/postgresql/*/bin/postgres >/dev/null 2>&1; then
 fi
 version=$(ls /usr/lib/postgresql | sort -V | tail -n 1)
 [ -d "/etc/postgresql/$version/main" ] || pg_createcluster "$version" main
-pg_ctlcluster "$version" main status >/dev/null || pg_ctlcluster "$version" main start
+# A server of an earlier run may still be shutting down: it counts as running but takes no
+# connections, so wait for it to go before starting one.
+for _ in $(seq 60); do
+    pg_isready -q && break
+    pg_ctlcluster "$version" main status >/dev/null || pg_ctlcluster "$version" main start || true
+    sleep 1
+done
+pg_isready
 
 as_postgres() { runuser -u postgres -- psql -v ON_ERROR_STOP=1 -qtA "$@"; }
 [ "$(as_postgres -c "select 1 from pg_roles where rolname = 'sa'")" = 1 ] ||
